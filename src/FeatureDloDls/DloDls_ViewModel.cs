@@ -30,12 +30,10 @@ namespace FeatureDloDls
 		public override void Copy(FeatureViewModel model)
 		{
 			// Events are detached during the copy so the per-parameter changes raise no
-			// notifications, then one change notification follows.
+			// notifications; the data class's Copy raises the one change notification.
 			this.UnsubscribeEvents();
 			base.Copy(model);
 			this.SubscribeEvents();
-
-			this.InvokeViewModelChanged(false);
 		}
 	}
 

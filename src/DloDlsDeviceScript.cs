@@ -22,14 +22,14 @@ internal class DloDlsDeviceScript : DloDlsScriptBase
     {
         // Requests from memory bank FEATURE_MB, starting at offset 4, matching the write offset;
         // the reply is handled by ReadNode.
-        this.ReadMemoryBank(FEATURE_MB, 4, 5, this.ReadNode, node);
+        this.ReadMemoryBank(FEATURE_MB, DAYLIGHT_SETTINGS_START, 5, this.ReadNode, node);
     }
 
     protected override void WriteNode(byte[] data, NetworkNode node)
     {
         // The bank is unlocked only for the duration of the write and locked again afterwards.
         this.UnlockMemoryBank(FEATURE_MB, node);
-        this.WriteMemoryBank(FEATURE_MB, 4, data, node);
+        this.WriteMemoryBank(FEATURE_MB, DAYLIGHT_SETTINGS_START, data, node);
         this.LockMemoryBank(FEATURE_MB, node);
     }
 

@@ -117,14 +117,14 @@ namespace FeatureDloDls
 		///<inheritdoc/>
 		public override bool EqualsViewModelFromDevice(FeatureViewModel other, bool compareEnable, bool compareConfiguration)
 		{
-			var castedNode = other as DloDlsViewModelData;
+			var castedModel = other as DloDlsViewModelData;
 			// Comparison against a different model type throws instead of returning false.
-			if (castedNode == null)
+			if (castedModel == null)
 			{
 				throw new ArgumentException(Errors.CastException);
 			}
 
-			return this.EqualsWithParams(castedNode, compareEnable, compareConfiguration);
+			return this.EqualsWithParams(castedModel, compareEnable, compareConfiguration);
 		}
 
 		///<inheritdoc />
